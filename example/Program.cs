@@ -93,7 +93,7 @@ public static class Program
     }
 
     // One line of what the screen shows.
-    public static string Screen(int frame)
+    private static string Screen(int frame)
     {
         GameObject ship = GameObject.Find("Ship");
         List<GameObject> cells = GameObject.Find("BoardManager").GetComponent<SpawnTetriminos>().SpawnedMonominos.Where(c => c != null).ToList();

@@ -103,6 +103,7 @@ namespace UnityEngine
             foreach (GameObject gameObject in dueDestroys.Where(d => d.Value <= Time.time).Select(d => d.Key).ToList())
             {
                 dueDestroys.Remove(gameObject);
+                gameObject.transform.parent = null;
                 Remove(gameObject);
             }
             inFrame = false;
@@ -114,7 +115,7 @@ namespace UnityEngine
             dueDestroys[gameObject] = dueDestroys.TryGetValue(gameObject, out float sooner) ? Math.Min(sooner, due) : due;
         }
 
-        // A destroyed object takes its children with it.
+        // A destroyed object, taken off its parent, takes its children with it.
         private static void Remove(GameObject gameObject)
         {
             gameObject.destroyed = true;

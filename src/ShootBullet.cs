@@ -29,6 +29,7 @@ public class ShootBullet : MonoBehaviour
             // Direction is normalised, so the bullet's acceleration is always rateOfAccel in size.
             mostRecentBullet.GetComponent<BulletMov>().bulletDirection = this.gameObject.GetComponent<ShipMov>().shipDirection.normalized;
             mostRecentBullet.transform.rotation = this.gameObject.transform.rotation;
+            mostRecentBullet.GetComponent<BulletMov>().angleOfRotation = this.gameObject.GetComponent<ShipMov>().angleOfRotation;
             // Destroyed bullets stay in this list as null entries.
             allBullets.Add(mostRecentBullet);
         }

@@ -186,8 +186,8 @@ public class SpawnTetriminos : MonoBehaviour
 
     void RemoveDestroyedUnits()
     {
-        SpawnedMonominos.RemoveAll(null);
-        SpawnedTetriminos.RemoveAll(null);
+        SpawnedMonominos.RemoveAll(g => g == null);
+        SpawnedTetriminos.RemoveAll(g => g == null);
     }
 
     void GameOver()

@@ -67,7 +67,7 @@ public class monominoMov : MonoBehaviour
     public void Bounce()
     {
         // Determine X Bounds
-        if (position.x <= GameObject.Find("Ship").GetComponent<ShipMov>().playAreaTopLeft.x || position.x + 4.2 >= GameObject.Find("Ship").GetComponent<ShipMov>().playAreaBottomRight.x)
+        if ((position.x <= GameObject.Find("Ship").GetComponent<ShipMov>().playAreaTopLeft.x && velocity.x < 0) || (position.x + 4.2 >= GameObject.Find("Ship").GetComponent<ShipMov>().playAreaBottomRight.x && velocity.x > 0))
         {
             velocity.x *= -1;
         }

@@ -109,6 +109,9 @@ public class GameTests
         BulletMov bullet = bullets[0].GetComponent<BulletMov>();
         Assert.Equal(20f, bullet.bulletPosition.y);
         Assert.Equal(2f, bullet.bulletVelocity.x, 3);
+        Play(10, KeyCode.LeftArrow);
+        Play(15, KeyCode.Space);
+        Assert.Equal(Ship.transform.rotation.z, bullets.Last().transform.rotation.z, 4);
     }
 
     [Fact]
@@ -156,6 +159,9 @@ public class GameTests
         Play(1);
         Assert.Equal(3f, cells[2].GetComponent<monominoMov>().velocity.x);
         Assert.Equal((colour + .005f) % 1f, stats.colorLocation, 4);
+        cells[2].transform.position = new Vector3(-105.2f, 40f, 0f);
+        Play(1);
+        Assert.Equal(3f, cells[2].GetComponent<monominoMov>().velocity.x);
     }
 
     [Fact]

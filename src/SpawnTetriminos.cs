@@ -167,9 +167,8 @@ public class SpawnTetriminos : MonoBehaviour
             // column 38, startX becomes 37.
             startX = 39 - (int)tetriminoDimensions[nextSpawn].x + 1;
         }
-        float xStartLoc = (float)startX;
         // Each column is 4.2 units wide, starting at x -105.2 and at the top edge, y 75.
-        thisTetrimino.transform.position = new Vector3 (-105.2f + 4.2f * xStartLoc , 75, -20f);
+        thisTetrimino.transform.position = new Vector3 (-105.2f + T_WIDTH * startX , 75, -20f);
         SpawnedTetriminos.Add(thisTetrimino);
         thisTetrimino.name = "Tetrimino #" + SpawnedTetriminos.Count;
         thisTetrimino.AddComponent<tetriminoMov>();

@@ -1,5 +1,4 @@
-// One short test a job of ../shared/JOBS.md, then the rules that the jobs rest on, played on the
-// engine stand-in through the scene that example/ builds.
+// The game's tests, played on the engine stand-in through the scene that example/ builds.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
